@@ -1,0 +1,8 @@
+namespace JaltaBex
+{
+    public class LanguageConfig
+    {
+        public string code;
+        public string name;
+    }
+}

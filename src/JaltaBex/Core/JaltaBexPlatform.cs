@@ -1,0 +1,8 @@
+namespace JaltaBex.Core
+{
+	public enum JaltaBexPlatform
+	{
+		JaltaBexPlatformAndroid,
+		JaltaBexPlatformDesktop
+	}
+}

@@ -1,0 +1,8 @@
+namespace JaltaBex
+{
+	public enum JaltaBexAPIPlatform
+	{
+		android,
+		desktop
+	}
+}

@@ -1,0 +1,10 @@
+namespace JaltaBex
+{
+	public static class JaltaBexEventManager
+	{
+		public static JaltaBexEvent getEvent (string type)
+		{
+			return new JaltaBexEvent (type);
+		}
+	}
+}

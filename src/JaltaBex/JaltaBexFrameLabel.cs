@@ -1,0 +1,7 @@
+namespace JaltaBex
+{
+	public static class JaltaBexFrameLabel
+	{
+		public const string DEFAULT = "default";
+	}
+}

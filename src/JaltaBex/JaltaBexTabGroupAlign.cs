@@ -1,0 +1,8 @@
+namespace JaltaBex
+{
+	public enum JaltaBexTabGroupAlign
+	{
+		CENTER,
+		LEFT
+	}
+}

@@ -13,7 +13,7 @@ namespace JaltaBex
 	// tips on top; touches, and the saved data of the game.
 	public class JaltaBexGameScene : JaltaBexEventDispatcher
 	{
-		private readonly JaltaBexContainer overlay = new JaltaBexContainer ();
+		internal readonly JaltaBexContainer overlay = new JaltaBexContainer ();
 		private readonly Dictionary<string, object> store = new Dictionary<string, object> ();
 		private JaltaBexNode pressed;
 		private JaltaBexScrollLayer pressedScroll;

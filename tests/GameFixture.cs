@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using JaltaBex;
+using JaltaBex.Core;
 using Microsoft.Xna.Framework;
 using MyChickenFarm;
 using Xunit;
@@ -131,7 +132,7 @@ namespace MyChickenFarm.Tests
 			return fixture.log.ToString ().Contains (text);
 		}
 
-		// Back to the start screen with nothing on the farm, as a first start leaves it.
+		// Back to the start screen with nothing on the farm, the shipped formations and no toast, as a first start leaves it.
 		protected void home ()
 		{
 			MCF.isProVersion = false;
@@ -154,6 +155,8 @@ namespace MyChickenFarm.Tests
 			mcf.baseChickenArr.Clear ();
 			mcf.removeAllUIs ();
 			mcf.gameObjsData = null;
+			mcf.formationDict = JaltaBexJSON.getTObjectFromFile<System.Collections.Generic.List<System.Collections.Generic.List<int>>> ("FormationModule.geojson");
+			mcf.overlay.removeAllChildren ();
 			mcf.showStartLayer ();
 			frames (1);
 		}

@@ -52,21 +52,24 @@ namespace MyChickenFarm.Tests
 		}
 
 		// n frames at the game's 60 Hz; only the last is drawn, to keep the tests quick.
+		// The clock is reset first, or MonoGame catches up on the time the test took with extra updates.
 		protected void frames (int n)
 		{
 			for (int i = 0; i < n; i++) {
 				if (i < n - 1) {
 					fixture.game.SuppressDraw ();
 				}
+				fixture.game.ResetElapsedTime ();
 				fixture.game.RunOneFrame ();
 			}
 		}
 
-		// Steps the game until cond holds; fails after max frames.
+		// Steps the game until cond holds; fails after max frames. They are not drawn, as drawing costs most.
 		protected void until (Func<bool> cond, int max = 600)
 		{
 			for (int i = 0; !cond (); i++) {
 				Assert.True (i < max, "the game never got there");
+				fixture.game.SuppressDraw ();
 				frames (1);
 			}
 		}
@@ -126,9 +129,12 @@ namespace MyChickenFarm.Tests
 			return all<JaltaBexText> (mcf.overlay).Any (t => t.text == text);
 		}
 
+		private int logStart;
+
+		// Printed since the test's home ().
 		protected bool logged (string text)
 		{
-			return fixture.log.ToString ().Contains (text);
+			return fixture.log.ToString ().Substring (logStart).Contains (text);
 		}
 
 		// Back to the start screen with nothing on the farm, as a first start leaves it.
@@ -153,9 +159,12 @@ namespace MyChickenFarm.Tests
 			mcf.feedMachineArr.Clear ();
 			mcf.baseChickenArr.Clear ();
 			mcf.removeAllUIs ();
+			mcf.firstRunLayer = null;
+			mcf.overlay.removeAllChildren ();
 			mcf.gameObjsData = null;
 			mcf.showStartLayer ();
 			frames (1);
+			logStart = fixture.log.ToString ().Length;
 		}
 
 		// A new game started from the start screen's play button.

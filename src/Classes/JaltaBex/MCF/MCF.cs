@@ -1057,6 +1057,9 @@ namespace JaltaBex
 				else if (node as Chicken != null)
 				{
 					Chicken chick = node as Chicken;
+					if (chick.curState == Chicken.STATE_DEAD || chick.curState == Chicken.STATE_FOR_SALES){
+						continue;
+					}
 					chick.setState(Chicken.STATE_FOR_SALES);
 					if (chick.type == 3)
 					{

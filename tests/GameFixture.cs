@@ -164,7 +164,6 @@ namespace MyChickenFarm.Tests
 			mcf.overlay.removeAllChildren ();
 			mcf.gameObjsData = null;
 			mcf.formationDict = JaltaBexJSON.getTObjectFromFile<System.Collections.Generic.List<System.Collections.Generic.List<int>>> ("FormationModule.geojson");
-			mcf.overlay.removeAllChildren ();
 			mcf.showStartLayer ();
 			frames (1);
 			logStart = fixture.log.ToString ().Length;

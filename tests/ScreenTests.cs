@@ -36,14 +36,6 @@ namespace MyChickenFarm.Tests
 			tap (all<JaltaBexSprite> (tabs).ElementAt (i));
 		}
 
-		// What the game logged while act ran.
-		string logOf (Action act)
-		{
-			int start = fixture.log.ToString ().Length;
-			act ();
-			return fixture.log.ToString ().Substring (start);
-		}
-
 		static int ana (string row, string col)
 		{
 			return mcf.getAnalysisData (row, col);
@@ -209,8 +201,10 @@ namespace MyChickenFarm.Tests
 				}
 			}
 			Assert.Equal ("3", find<JaltaBexText> ("current", find<JaltaBexScrollItem> ("chicken_3", panel)).text);
-			Assert.Contains ("JaltaBexGameCenterManager.showLeadboard", logOf (() => tap ("rank")));
-			Assert.Contains ("JaltaBexShareManager.showScreenShotShareUI " + text ("shareAnalysis"), logOf (() => tap ("share")));
+			tap ("rank");
+			Assert.True (logged ("JaltaBexGameCenterManager.showLeadboard"));
+			tap ("share");
+			Assert.True (logged ("JaltaBexShareManager.showScreenShotShareUI " + text ("shareAnalysis")));
 			tap ("closeBtn");
 			frames (10);
 			Assert.Null (find<UIAnalysisLayer> ());

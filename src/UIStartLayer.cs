@@ -71,7 +71,7 @@ namespace JaltaBex
 			if(MCF.current.ctrlLayer != null) {
 				MCF.current.ctrlLayer.hideLayer();
 			}
-			this.isVisible=false;
+			this.isVisible=true;
 		}
 
 		public void onStartGame(string t, string name) {

@@ -22,6 +22,7 @@ namespace MyChickenFarm.Tests
 			mcf.saveGameData ("test_bool", true);
 			mcf.saveGameData ("test_lists", objects);
 			mcf.saveGameData ("test_dict", settings);
+			mcf.saveGameData ("test_vector", new Microsoft.Xna.Framework.Vector2 (3, 4));
 			mcf.saveGameData ("test_gone", 1);
 			mcf.saveGameData ("test_gone", null);
 			MCFGame.getInstance ().saveGameData ();
@@ -31,6 +32,7 @@ namespace MyChickenFarm.Tests
 			Assert.True ((bool)next.readGameData ("test_bool"));
 			Assert.Equal (objects, next.readGameData ("test_lists") as List<List<int>>);
 			Assert.Equal (settings, next.readGameData ("test_dict") as Dictionary<string, int>);
+			Assert.Equal (new Microsoft.Xna.Framework.Vector2 (3, 4), next.readGameData ("test_vector"));
 			Assert.Null (next.readGameData ("test_gone"));
 		}
 

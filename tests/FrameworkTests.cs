@@ -77,6 +77,9 @@ namespace MyChickenFarm.Tests
 			frames (1);
 			Assert.True (done);
 			Assert.Equal (1.5f, layer.scaleX, 3);
+			JaltaBexGame.current.presenceNodeAsRotate (layer, 0);
+			frames (2);
+			Assert.Equal (-0.15f, layer.rotation, 3);
 			layer.removeFromParent ();
 		}
 

@@ -37,7 +37,11 @@ namespace MyChickenFarm.Tests
 			mcf.day = 7;
 			mcf.feedChicken (new Vector2 (100, 700), false);
 			mcf.layEggs (all<Chicken> (mcf.gameLayer).First (c => c.type == Chicken.T_3));
+			Chicken cockerel = all<Chicken> (mcf.gameLayer).First (c => c.type == Chicken.T_4);
+			cockerel.y = MCF.minY;
 			chickens = farm<Chicken> ();
+			// One that walked up to a grain dropped on the edge comes back on the edge.
+			cockerel.y = MCF.minY - 5;
 			eggs = farm<Egg> ();
 			flowers = farm<Flower> ();
 			analysis = new Dictionary<string, int> (mcf.analysisDict);
@@ -236,7 +240,7 @@ namespace MyChickenFarm.Tests
 		}
 
 		[Fact]
-		public void aRewardVideoThatFailsGivesNoStarAndIsTriedAgain ()
+		public void aFailedRewardVideoIsTriedAgainAndOnlyAWatchedOneGivesAStar ()
 		{
 			newGame ();
 			int stars = mcf.starCount;
@@ -251,6 +255,12 @@ namespace MyChickenFarm.Tests
 			Assert.Equal (stars, mcf.starCount);
 			Assert.Null (find<JaltaBexNode> ("videoReward"));
 			Assert.Null (find<JaltaBexNode> ("star"));
+
+			// A video that the load routine showed and that was watched gives a star.
+			JaltaBex.Platform.JaltaBexRewardVideoEvent watched = new JaltaBex.Platform.JaltaBexRewardVideoEvent ();
+			watched.setData (JaltaBex.Platform.JaltaBexRewardVideoState.COMPLETE);
+			mcf.ctrlLayer.onVideoRewardCallBack (watched);
+			until (() => mcf.starCount == stars + 1, 60);
 		}
 	}
 }

@@ -22,6 +22,8 @@ namespace MyChickenFarm.Tests
 				Assert.NotNull (find<JaltaBexButton> (name, start));
 			}
 			Assert.NotNull (find<JaltaBexSprite> ("logo", start));
+			start.showLayer ();
+			Assert.True (start.isVisible);
 			Assert.Equal (SoundState.Playing, JaltaBexAudioManager.getInstance ().music.State);
 		}
 

@@ -137,10 +137,11 @@ namespace JaltaBex
 					if (!forever) {
 						return rest;
 					}
+					index = 0;
 					if (rest == dt) {
+						actions [index].start (target);
 						return -1;
 					}
-					index = 0;
 				}
 				actions [index].start (target);
 				dt = rest;

@@ -189,7 +189,7 @@ namespace JaltaBex
 		{
 			JObject json = new JObject ();
 			foreach (KeyValuePair<string, object> entry in store) {
-				json [entry.Key] = new JObject { { "type", entry.Value.GetType ().FullName }, { "value", JToken.FromObject (entry.Value) } };
+				json [entry.Key] = new JObject { { "type", entry.Value.GetType ().AssemblyQualifiedName }, { "value", JToken.FromObject (entry.Value) } };
 			}
 			Directory.CreateDirectory (Path.GetDirectoryName (savePath));
 			File.WriteAllText (savePath, json.ToString ());

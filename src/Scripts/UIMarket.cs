@@ -162,8 +162,8 @@ namespace JaltaBex
 			int i = keyArr.IndexOf (name );
 
 
-			if (current == 0) {
-				curCountArr [i] = 0 ;
+			if (curCountArr [i] > current) {
+				curCountArr [i] = current ;
 			}
 				
 			int	curEggCount = curCountArr [i];

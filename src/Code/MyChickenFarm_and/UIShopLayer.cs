@@ -233,7 +233,7 @@ namespace JaltaBex
 
 		public void createSuperChicken(int cnt) {
 			for (int i=0; i<cnt; i++){
-				MCF.current.createSuperChicken(new Vector2(0, 0), SuperChicken.DRE_LEFT, baseChickenPosY[i]);
+				MCF.current.createSuperChicken(new Vector2(0, 0), SuperChicken.DRE_LEFT, baseChickenPosY[MCF.current.baseChickenArr.Count]);
 			}
 		}
 

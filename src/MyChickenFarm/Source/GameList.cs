@@ -44,7 +44,7 @@ namespace JaltaBex
                 {
                     int reqCnt = (int)dict[this.keyArr[3]];
                     int ckCnt = (int)dict[this.keyArr[4]];
-                    string str = JaltaBexUtils.toFloatStr((float)ckCnt / reqCnt * 100, 1);
+                    string str = JaltaBexUtils.toFloatStr(reqCnt == 0 ? 0 : (float)ckCnt / reqCnt * 100, 1);
                     this.createText(str, posx, MCF.bgColor);
                 }
             }

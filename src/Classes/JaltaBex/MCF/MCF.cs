@@ -1048,7 +1048,7 @@ namespace JaltaBex
 				{
 					Egg egg = node as Egg;
 
-					if (!egg.bHatch)
+					if (!egg.isSaled && !egg.bHatch)
 					{
 						eggCnt ++;
 					}
@@ -1501,6 +1501,10 @@ namespace JaltaBex
 					{
 						posY = MCF.maxY;
 					}
+					if (posY < MCF.minY)
+					{
+						posY = MCF.minY;
+					}
 					var chick = this.createChicken(new Vector2(posX, posY), chickenType, true);
 					chick.curHp = (hp);
 					chick.evolutionTimeRecord = (et);
@@ -1726,7 +1730,7 @@ namespace JaltaBex
 					
 					data.Add(fm.dre);
 					
-					data.Add((int)fm.rotation);
+					data.Add((int)(fm.rotation * 100));
 				
 
 					lstData.Add(data);

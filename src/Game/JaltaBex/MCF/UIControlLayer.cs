@@ -164,6 +164,7 @@ namespace JaltaBex
 			JaltaBexRewardVideoState state = (JaltaBexRewardVideoState)e.data;
 			if (state == JaltaBexRewardVideoState.COMPLETE) {
 				string key = "videoReward"; 
+				showVideoReward ();
 				JaltaBexNode node = getChildByName (key);
 
 				showGetRewards (1, node); 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using JaltaBex;
 using JaltaBex.Core;
+using Microsoft.Xna.Framework;
 using Xunit;
 
 namespace MyChickenFarm.Tests
@@ -22,7 +23,7 @@ namespace MyChickenFarm.Tests
 			mcf.saveGameData ("test_bool", true);
 			mcf.saveGameData ("test_lists", objects);
 			mcf.saveGameData ("test_dict", settings);
-			mcf.saveGameData ("test_vector", new Microsoft.Xna.Framework.Vector2 (3, 4));
+			mcf.saveGameData ("test_vector", new Vector2 (3, 4));
 			mcf.saveGameData ("test_gone", 1);
 			mcf.saveGameData ("test_gone", null);
 			MCFGame.getInstance ().saveGameData ();
@@ -32,7 +33,7 @@ namespace MyChickenFarm.Tests
 			Assert.True ((bool)next.readGameData ("test_bool"));
 			Assert.Equal (objects, next.readGameData ("test_lists") as List<List<int>>);
 			Assert.Equal (settings, next.readGameData ("test_dict") as Dictionary<string, int>);
-			Assert.Equal (new Microsoft.Xna.Framework.Vector2 (3, 4), next.readGameData ("test_vector"));
+			Assert.Equal (new Vector2 (3, 4), next.readGameData ("test_vector"));
 			Assert.Null (next.readGameData ("test_gone"));
 		}
 

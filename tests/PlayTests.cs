@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using JaltaBex;
+using JaltaBex.Platform;
 using Microsoft.Xna.Framework;
 using Xunit;
 
@@ -257,8 +258,8 @@ namespace MyChickenFarm.Tests
 			Assert.Null (find<JaltaBexNode> ("star"));
 
 			// A video that the load routine showed and that was watched gives a star.
-			JaltaBex.Platform.JaltaBexRewardVideoEvent watched = new JaltaBex.Platform.JaltaBexRewardVideoEvent ();
-			watched.setData (JaltaBex.Platform.JaltaBexRewardVideoState.COMPLETE);
+			JaltaBexRewardVideoEvent watched = new JaltaBexRewardVideoEvent ();
+			watched.setData (JaltaBexRewardVideoState.COMPLETE);
 			mcf.ctrlLayer.onVideoRewardCallBack (watched);
 			until (() => mcf.starCount == stars + 1, 60);
 		}

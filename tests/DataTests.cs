@@ -52,7 +52,7 @@ namespace MyChickenFarm.Tests
 				Assert.NotNull (JaltaBexGame.getResource (item.icon));
 			}
 			Assert.Contains (mcf.languageConfig, l => l.code == "en");
-			List<List<int>> formations = JaltaBexJSON.getTObjectFromFile<List<List<int>>> ("FormationModule.geojson");
+			List<List<int>> formations = JaltaBexJSON.getTObjectFromFile<List<List<int>>> ("FormationModule.json");
 			Assert.InRange (formations.Count, 1, 4);
 			Assert.All (formations, f => Assert.Equal (new[] { 24, 12, 290 }, new[] { f [0], f [1], f.Count }));
 			Assert.Contains ("80", JaltaBexLocalizedString.getString (Key.YOUR_BEYOND));

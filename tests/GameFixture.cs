@@ -163,7 +163,7 @@ namespace MyChickenFarm.Tests
 			mcf.firstRunLayer = null;
 			mcf.overlay.removeAllChildren ();
 			mcf.gameObjsData = null;
-			mcf.formationDict = JaltaBexJSON.getTObjectFromFile<System.Collections.Generic.List<System.Collections.Generic.List<int>>> ("FormationModule.geojson");
+			mcf.formationDict = JaltaBexJSON.getTObjectFromFile<System.Collections.Generic.List<System.Collections.Generic.List<int>>> ("FormationModule.json");
 			mcf.showStartLayer ();
 			frames (1);
 			logStart = fixture.log.ToString ().Length;

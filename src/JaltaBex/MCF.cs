@@ -177,10 +177,10 @@ namespace JaltaBex
 			}
 
 
-			chickenConfig = JaltaBexJSON.getTObjectFromFile<Dictionary<string,ChickenConfig>>("ChickenConfig.geojson");
-			shopConfig = JaltaBexJSON.getTObjectFromFile<List<ShopConfig>>("ShopConfig.geojson");
-			languageConfig = JaltaBexJSON.getTObjectFromFile<List<LanguageConfig>>("LanguageConfig.geojson"); 
-			List<List<int>> tmpFormationDict= JaltaBexJSON.getTObjectFromFile<List<List<int>>>("FormationModule.geojson");
+			chickenConfig = JaltaBexJSON.getTObjectFromFile<Dictionary<string,ChickenConfig>>("ChickenConfig.json");
+			shopConfig = JaltaBexJSON.getTObjectFromFile<List<ShopConfig>>("ShopConfig.json");
+			languageConfig = JaltaBexJSON.getTObjectFromFile<List<LanguageConfig>>("LanguageConfig.json"); 
+			List<List<int>> tmpFormationDict= JaltaBexJSON.getTObjectFromFile<List<List<int>>>("FormationModule.json");
 
 			if (formationDict == null && tmpFormationDict != null)
 			{

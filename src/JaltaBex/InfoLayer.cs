@@ -129,7 +129,7 @@ namespace JaltaBex
         public JaltaBexText createText(float x, float y, bool bRight) {
             JaltaBexText jaltaBexText = new JaltaBexText("");
             if (bRight)
-                jaltaBexText.align = JaltaBexTextAlign.TEXT_ALIGN_RIGHT;
+                jaltaBexText.align = JaltaBexTextAlign.RIGHT;
             this.addChild(jaltaBexText);
             jaltaBexText.fontSize = 18f;
             jaltaBexText.setPosition(new Vector2(x + 45f, y));

@@ -48,11 +48,11 @@ namespace JaltaBex
 			}
 		}
 
-		// x is the centre, the left edge (LEFT, START) or the right edge (TEXT_ALIGN_RIGHT) of the text.
+		// x is the centre, the left edge (LEFT) or the right edge (RIGHT) of the text.
 		public JaltaBexTextAlign align {
 			set {
 				alignment = value;
-				anchor.X = value == JaltaBexTextAlign.LEFT ? 0 : value == JaltaBexTextAlign.TEXT_ALIGN_RIGHT ? 1 : 0.5f;
+				anchor.X = value == JaltaBexTextAlign.LEFT ? 0 : value == JaltaBexTextAlign.RIGHT ? 1 : 0.5f;
 			}
 		}
 

@@ -11,11 +11,6 @@ namespace JaltaBex
 			this.fontSize = fontSize;
 		}
 
-		public void setLocalizedText (string key)
-		{
-			setLocalizeText (key);
-		}
-
 		public void setTextColor (Color c)
 		{
 			fontColor = c;

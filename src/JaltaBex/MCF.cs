@@ -1879,7 +1879,7 @@ namespace JaltaBex
 				JaltaBex.Platform.JaltaBexIAPManager.current.restoreTransactions(this.onProVerRestored);
 			}
 		}
-		public static void createShadowText(JaltaBexContainer parent,string text,float posX,float posY,float fontSize,float fixedWidth = 100,JaltaBexTextAlign hAliMent = JaltaBexTextAlign.JaltaBexTextAlignCenter)
+		public static void createShadowText(JaltaBexContainer parent,string text,float posX,float posY,float fontSize,float fixedWidth = 100,JaltaBexTextAlign hAliMent = JaltaBexTextAlign.CENTER)
 		{
 			for (int i = 0; i < 2; i++)
 			{

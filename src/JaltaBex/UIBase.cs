@@ -4,8 +4,6 @@ namespace JaltaBex
 {
 	public class UIBase : JaltaBexUILayer
 	{
-		public const float UI_SCALE = 0.33333f;
-
 		public JaltaBexButton closeBtn;
 
 		public JaltaBexButton bottomBtn;
@@ -40,7 +38,7 @@ namespace JaltaBex
 			layer.addChild (mainBg);
 
 			if (tTxt != null) { 
-				MCF.createShadowText (layer, tTxt, 0, -152, 32, 100, JaltaBexTextAlign.Center);
+				MCF.createShadowText (layer, tTxt, 0, -152, 32, 100, JaltaBexTextAlign.CENTER);
 			}
 
 			if (btnText != null) {

@@ -70,7 +70,7 @@ namespace JaltaBex
 				node.x = (i - 3) * offsetX + offsetX / 2;
 				node.y = banner.y - 8;
 
-				MCF.createShadowText (this, keyArr [i], node.x, node.y + 55, 20, 120, JaltaBexTextAlign.Center);
+				MCF.createShadowText (this, keyArr [i], node.x, node.y + 55, 20, 120, JaltaBexTextAlign.CENTER);
 			}
 			hideLayer ();
 

@@ -44,7 +44,7 @@ namespace JaltaBex
             // text
             JaltaBexTextArea txt = new JaltaBexTextArea(380, 15, 0);
             item.addChild(txt);
-            txt.setLocalizedText( descKey);
+            txt.setLocalizeText( descKey);
             txt.setTextColor(GameColor.dark);
             txt.x = 0;
             txt.y = 15;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.Xna.Framework;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
@@ -41,7 +40,7 @@ namespace JaltaBex
 			goldTxt.setPosition(new Vector2(-205, -151));
 			goldTxt.fontColor=GameColor.ui_text;
 			goldTxt.fontSize=20;
-			goldTxt.align=JaltaBexTextAlign.START;
+			goldTxt.align=JaltaBexTextAlign.LEFT;
 			layer.addChild(goldTxt);
 			countTxt.setPosition(new Vector2(193, 65));
 			countTxt.fontColor=GameColor.ui_text;

@@ -303,9 +303,9 @@ namespace MyChickenFarm.Tests
 			JaltaBexTabGroup tabs = find<JaltaBexTabGroup> ("tabBar", editor);
 			tapTab (tabs, 1);
 			Assert.False (editor.baseLayer.isVisible);
-			Assert.Equal (3, editor.languageLayer.getChildren ().Count);
+			Assert.Equal (3, editor.formationListLayer.getChildren ().Count);
 			List<int> second = mcf.formationDict [1];
-			tap (find<JaltaBexButton> ("editorBtn", editor.languageLayer.getChildren () [1]));
+			tap (find<JaltaBexButton> ("editorBtn", editor.formationListLayer.getChildren () [1]));
 			Assert.Equal (0, tabs.curTabIndex);
 			Assert.True (editor.baseLayer.isVisible);
 			List<JaltaBexNode> grid = editor.baseLayer.children;
@@ -319,10 +319,10 @@ namespace MyChickenFarm.Tests
 			editor = find<UIFormationEditor> ();
 			tapTab (find<JaltaBexTabGroup> ("tabBar", editor), 1);
 			List<int> third = mcf.formationDict [2];
-			tap (find<JaltaBexButton> ("closeBtn", editor.languageLayer.getChildren () [0]));
+			tap (find<JaltaBexButton> ("closeBtn", editor.formationListLayer.getChildren () [0]));
 			Assert.Equal (2, mcf.formationDict.Count);
 			Assert.Same (third, mcf.formationDict [1]);
-			Assert.Equal (2, editor.languageLayer.getChildren ().Count);
+			Assert.Equal (2, editor.formationListLayer.getChildren ().Count);
 			Assert.Equal (2, mcf.formationBanner.dataLayer.getChildren ().Count);
 			tap ("close");
 			Assert.Null (find<UIFormationEditor> ());

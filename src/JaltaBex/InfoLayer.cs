@@ -12,10 +12,10 @@ namespace JaltaBex
         public void initInfo() {
             float gameWidth = JaltaBexGame.gameWidth;
             float gameHeight = JaltaBexGame.gameHeight;
-            JaltaBexSprite soruce = new JaltaBexSprite("info_banner");
-            addChild(soruce);
-            soruce.setScale(0.33333f);
-            soruce.x = 45f;
+            JaltaBexSprite banner = new JaltaBexSprite("info_banner");
+            addChild(banner);
+            banner.setScale(0.33333f);
+            banner.x = 45f;
             titleTxt = createText(0.0f, -25f, true);
             timeTxt = createText(32f, -25f, false);
             goldTxt = createText(30f, 0.0f, false);
@@ -127,14 +127,14 @@ namespace JaltaBex
         }
 
         public JaltaBexText createText(float x, float y, bool bRight) {
-            JaltaBexText jaltaBexText = new JaltaBexText("");
+            JaltaBexText txt = new JaltaBexText("");
             if (bRight)
-                jaltaBexText.align = JaltaBexTextAlign.RIGHT;
-            this.addChild(jaltaBexText);
-            jaltaBexText.fontSize = 18f;
-            jaltaBexText.setPosition(new Vector2(x + 45f, y));
-            jaltaBexText.fontColor = GameColor.ui_text;
-            return jaltaBexText;
+                txt.align = JaltaBexTextAlign.RIGHT;
+            this.addChild(txt);
+            txt.fontSize = 18f;
+            txt.setPosition(new Vector2(x + 45f, y));
+            txt.fontColor = GameColor.ui_text;
+            return txt;
         }
     }
 }

@@ -530,7 +530,7 @@ namespace JaltaBex
 			fm.layerDepth = MCF.getLayerDepth(fm.y);
 			return fm;
 		}
-		public Chicken createChicken(Vector2 pos,int type,bool bCovery=false)
+		public Chicken createChicken(Vector2 pos,int type,bool bRecovery=false)
 		{
 
 			if (pos.Y < MCF.minY || pos.Y > MCF.maxY)
@@ -602,7 +602,7 @@ namespace JaltaBex
 			chicken.evolutionTimeRecord = 0;
 			chicken.id = this.idCount;
 			this.idCount++;
-			if (bCovery == false)
+			if (bRecovery == false)
 			{
 				changeAnalysisData (chick_name, Key.CURRENT, 1);
 				changeAnalysisData (chick_name,Key.TOTAL, 1);
@@ -1879,13 +1879,13 @@ namespace JaltaBex
 				JaltaBex.Platform.JaltaBexIAPManager.current.restoreTransactions(this.onProVerRestored);
 			}
 		}
-		public static void createShadowText(JaltaBexContainer parent,string text,float posX,float posY,float fontSize,float fixedWidth = 100,JaltaBexTextAlign hAliMent = JaltaBexTextAlign.CENTER)
+		public static void createShadowText(JaltaBexContainer parent,string text,float posX,float posY,float fontSize,float fixedWidth = 100,JaltaBexTextAlign hAlignment = JaltaBexTextAlign.CENTER)
 		{
 			for (int i = 0; i < 2; i++)
 			{
 				JaltaBexText txt = new JaltaBexText("",fixedWidth);
 				parent.addChild(txt);
-				txt.align = hAliMent;
+				txt.align = hAlignment;
 				txt.fontSize = fontSize;
 				txt.x = posX;
 				txt.y = posY;

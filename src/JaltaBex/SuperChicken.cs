@@ -47,7 +47,7 @@ namespace JaltaBex
 			SuperChicken chicken = new SuperChicken (getFrameArray (new int[]{ 1, 2 }), FrameLabel.STAND);
 			chicken.appendFrameSeries (getFrameArray (new int[]{ 3, 4 }), FrameLabel.WALK);
 
-			float copyright = 40f;
+			float hitOffsetY = 40f;
 
 			float chicken1Size = 320f;
 
@@ -59,7 +59,7 @@ namespace JaltaBex
 			chicken.size = new Vector2 (chickenSize, chickenSize); 
 			parent.addGameObject (chicken);
 			chicken.runSpeed = 6.5f + JaltaBexRandom.getRandomNum (0, 25) / 10.0f;
-			chicken.anchorY = 1 - copyright / chicken1Size;
+			chicken.anchorY = 1 - hitOffsetY / chicken1Size;
 			chicken.setPosY (index);
 			chicken.setDre (dre);
 			chicken.setState (Chicken.STATE_STAND);

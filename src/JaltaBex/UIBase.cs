@@ -95,16 +95,16 @@ namespace JaltaBex
 		}
 		public virtual void showLayer ()
 		{
-			float randomFactor = 1.65f;
+			float panelScale = 1.65f;
 			if (JaltaBexGame.current.isPad ()) {
-				randomFactor = 1.35f;
+				panelScale = 1.35f;
 			}
 			this.isVisible = true;
 			layer.alpha = 0.5f;
 
 			layer.setScale (1f);
-			JaltaBexAction act = JaltaBexAction.scale (randomFactor + 0.1f, 0.10f);
-			JaltaBexAction act1 = JaltaBexAction.scale (randomFactor, 0.05f);
+			JaltaBexAction act = JaltaBexAction.scale (panelScale + 0.1f, 0.10f);
+			JaltaBexAction act1 = JaltaBexAction.scale (panelScale, 0.05f);
 			JaltaBexAction seq = JaltaBexAction.sequence (act, act1);
 			JaltaBexAction act2 = JaltaBexAction.fadeAlpha (1f, 0.10f);
 			JaltaBexAction act3 = JaltaBexAction.group (seq, act2);
@@ -117,12 +117,12 @@ namespace JaltaBex
 
 		public virtual void hideLayer ()
 		{ 
-			float randomFactor = 1.65f;
+			float panelScale = 1.65f;
 			if (JaltaBexGame.current.isPad ()) {
-				randomFactor = 1.35f;
+				panelScale = 1.35f;
 			}
-			JaltaBexAction act = JaltaBexAction.scale (randomFactor + 0.1f, 0.10f);
-			JaltaBexAction act1 = JaltaBexAction.scale (randomFactor - 0.1f, 0.05f);
+			JaltaBexAction act = JaltaBexAction.scale (panelScale + 0.1f, 0.10f);
+			JaltaBexAction act1 = JaltaBexAction.scale (panelScale - 0.1f, 0.05f);
 			JaltaBexAction seq = JaltaBexAction.sequence (act, act1);
 
 			JaltaBexAction act2 = JaltaBexAction.fadeAlpha (0.95f, 0.10f);

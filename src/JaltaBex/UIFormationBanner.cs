@@ -50,13 +50,13 @@ namespace JaltaBex
             bg.setScale(UI_SCALE);
 
             // add icon
-            int rows = info[0];
-            int col = info[1];
-            for (int j = 0; j < col; j++)
+            int cols = info[0];
+            int rows = info[1];
+            for (int j = 0; j < rows; j++)
             {
-                for (int i = 0; i < rows; i++)
+                for (int i = 0; i < cols; i++)
                 {
-                    int index2 = j * rows + i;
+                    int index2 = j * cols + i;
                     if (info[index2 + 2] > 0)
                     {
                         JaltaBexSprite icon = new JaltaBexSprite("formation_small");

@@ -7,7 +7,7 @@ namespace JaltaBex
     public class UIFormationEditor : JaltaBexUILayer
     {
         public JaltaBexUILayer baseLayer;
-        public JaltaBexScrollLayer languageLayer;
+        public JaltaBexScrollLayer formationListLayer;
         public JaltaBexText leftTxt;
         public JaltaBexText rightTxt;
         private int formationIndex = -1;//从我的阵型选择单个阵型，-1表示新添加的阵型
@@ -57,10 +57,10 @@ namespace JaltaBex
 				baseLayer = null;
 			}
 
-			if(languageLayer!=null)
+			if(formationListLayer!=null)
 			{
-				languageLayer.removeFromParent(true);
-				languageLayer = null;
+				formationListLayer.removeFromParent(true);
+				formationListLayer = null;
 			}
 			leftTxt = null;
 			rightTxt = null;
@@ -88,12 +88,12 @@ namespace JaltaBex
             tabGroup.addEventListener("tab_index_change", selectTab);
 
             baseLayer = new JaltaBexUILayer();
-            languageLayer = new JaltaBexScrollLayer(990, 490, 495, 130, 2);
-            languageLayer.touchChildren = true;
-            languageLayer.x = 495;
-            languageLayer.y = 245;
+            formationListLayer = new JaltaBexScrollLayer(990, 490, 495, 130, 2);
+            formationListLayer.touchChildren = true;
+            formationListLayer.x = 495;
+            formationListLayer.y = 245;
             this.addChild(baseLayer);
-            this.addChild(languageLayer);
+            this.addChild(formationListLayer);
             initBaseLayer();
             setTab(0);
         }
@@ -183,17 +183,17 @@ namespace JaltaBex
             }
         }
 
-        public void initLanguageLayer()
+        public void initFormationListLayer()
         {
-            languageLayer.removeAllScrollItem();
+            formationListLayer.removeAllScrollItem();
             float width = MCF.gameWidth;
             float height = MCF.gameHeight;
-            languageLayer.x = (width - 990) / 2 + 495;
-            languageLayer.y = height / 2;
+            formationListLayer.x = (width - 990) / 2 + 495;
+            formationListLayer.y = height / 2;
             List<List<int>> dict = MCF.current.formationDict;
             for (int i = 0; i < dict.Count; i++)
             {
-                createScrollItem(languageLayer, dict[i], i);
+                createScrollItem(formationListLayer, dict[i], i);
             }
         }
 
@@ -207,13 +207,13 @@ namespace JaltaBex
             bg.name = "lan_bg";
             bg.size = new Vector2(480, 120);
             // add icon
-            int rows = info[0];
-            int col = info[1];
-            for (int j = 0; j < col; j++)
+            int cols = info[0];
+            int rows = info[1];
+            for (int j = 0; j < rows; j++)
             {
-                for (int i = 0; i < rows; i++)
+                for (int i = 0; i < cols; i++)
                 {
-                    int index = j * rows + i;
+                    int index = j * cols + i;
                     if (info[index + 2] > 0)
                     {
                         JaltaBexSprite icon = new JaltaBexSprite("formation_small");
@@ -251,15 +251,15 @@ namespace JaltaBex
             {
                 save.isVisible = true;
                 baseLayer.isVisible = true;
-                languageLayer.isVisible = false;
+                formationListLayer.isVisible = false;
                 updateFormationGrid();
             }
             else
             {
                 save.isVisible = false;
                 baseLayer.isVisible = false;
-                languageLayer.isVisible = true;
-                initLanguageLayer();
+                formationListLayer.isVisible = true;
+                initFormationListLayer();
             }
         }
 
@@ -318,7 +318,7 @@ namespace JaltaBex
                 {
                     MCF.current.formationDict.RemoveAt(item.id);
                     MCF.current.saveFormationDict();
-                    initLanguageLayer();
+                    initFormationListLayer();
                     MCF.current.formationBanner.updateList();
                 }
             }

@@ -166,14 +166,14 @@ namespace JaltaBex
 				curCountArr [i] = current ;
 			}
 				
-			int	curEggCount = curCountArr [i];
+			int	curCount = curCountArr [i];
 
-			int curEggPrice = sellPrice[i] * curEggCount;
+			int curPrice = sellPrice[i] * curCount;
 
 			int allPrice = sellPrice[i] * current ;
 
-			countTxt.text = curEggCount + "/" + current;
-			sellTxt.text = JaltaBexLocalizedString.getString (Key.REVENUE)+":" +curEggPrice+"G";
+			countTxt.text = curCount + "/" + current;
+			sellTxt.text = JaltaBexLocalizedString.getString (Key.REVENUE)+":" +curPrice+"G";
 			sellAllTxt.text = JaltaBexLocalizedString.getString (Key.REVENUE) +":"+ allPrice+"G";
 			
 		}

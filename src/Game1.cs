@@ -46,7 +46,6 @@ namespace MyChickenFarm
 			theGame=new MCFGame(this, new JaltaBexSize(1024, 768), new JaltaBexSize(800, 600), true, true, true);
 			theGame.frameRate=60;
 
-			ResourceManager resManager=new ResourceManager("", Assembly.GetExecutingAssembly());
 			foreach(string str in this.GetType().Assembly.GetManifestResourceNames()) {
 				Console.WriteLine("Resource:" + str);
 			}

@@ -113,7 +113,7 @@ namespace JaltaBex
                     wheel.x = (wheelCnt - i) * wheelOffset - wheelOffset * 2 * i;
                 } else
                 {
-                    wheel.x = (i) * wheelOffset * 2 - wheelOffset;
+                    wheel.x = i * wheelOffset * 2 - wheelOffset;
                 }
 				wheel.layerDepth = 0.002f;
                 wheel.setScale(0.33333f);

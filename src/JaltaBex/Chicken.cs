@@ -184,7 +184,7 @@ namespace JaltaBex
         }
 
         public static Vector2 getRandomPosition() {
-            float posX = (float)(JaltaBexRandom.random() * JaltaBexGame.gameWidth);
+            float posX = JaltaBexRandom.random() * JaltaBexGame.gameWidth;
 			float posY = JaltaBexRandom.getRandomNum((int)MCF.minY, (int)MCF.maxY);
 			return new Vector2(posX, posY);
         }
@@ -454,7 +454,7 @@ namespace JaltaBex
 			}
 			else if (this.curState == Chicken.STATE_DEAD) {
 				this.curRecord++;
-				if (this.curRecord > (120)) {
+				if (this.curRecord > 120) {
 					this.alpha -= 0.2f;
 					if (this.alpha <= 0) {
 						this.removeFromParent (true);

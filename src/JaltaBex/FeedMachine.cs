@@ -75,7 +75,7 @@ namespace JaltaBex
             for (int i = 0; i < 2; i++) {
 				JaltaBexSprite wheel = new JaltaBexSprite("wheel_" + wheelType);
 			    this.addChild(wheel);
-			    wheel.x = (i * 120 - 60);
+			    wheel.x = i * 120 - 60;
 			    wheel.layerDepth = 0.002f;
 				wheel.setScale(0.33333f);
 				this.wheels.Add(wheel);

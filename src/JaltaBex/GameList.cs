@@ -28,7 +28,7 @@ namespace JaltaBex
 
                 if(i < this.rateArr.Length - 1)
                 {
-                    string text = ""; ;
+                    string text = "";
                     if(i == 0)
                     {
                         text = (string)dict[key];

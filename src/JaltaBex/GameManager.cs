@@ -52,11 +52,6 @@ namespace JaltaBex
 			return type == Chicken.T_4 ? 32 : 28;
 		}
 
-		public int getChickenBuyPrice ()
-		{
-			return MCF.current.getShopChickenInfo (Key.CHICKEN_3).price;
-		}
-
 		public string getRankId (string key)
 		{
 			return "mcf_rank_" + key;

@@ -64,7 +64,7 @@ namespace JaltaBex
             }
             updateShowFormationBtnStatu(!b);
             JaltaBexButton showBtn = getChildByName("showFormationBtn") as JaltaBexButton;
-            (getChildByName("formationCloseBtn") as JaltaBexButton).isVisible = b;
+            getChildByName("formationCloseBtn").isVisible = b;
             showBtn.isVisible = b;
         }
 
@@ -101,7 +101,7 @@ namespace JaltaBex
         }
 
         private void onDialogCallback(string tag, string name) {
-            JaltaBexConsole.writeLine("onDialogCallback:", (object) name);
+            JaltaBexConsole.writeLine("onDialogCallback:", name);
             if (name == Key.SAVE)
                 JaltaBex.Platform.JaltaBexShareManager.getInstance().saveCaptrueScreenShot();
             else {

@@ -256,7 +256,7 @@ namespace JaltaBex
 			base.addUIObject(ctrlLayer);
 			this.ctrlLayer.initControl ();
 			this.ctrlLayer.setScale (0.85f);
-			this.ctrlLayer.setPosition (new Vector2 ((float)(gameWidth / 2.0), (float)80.0));
+			this.ctrlLayer.setPosition (new Vector2 (gameWidth / 2.0f, 80.0f));
 
 			this.infoLayer = new InfoLayer ();
 			base.addUIObject(infoLayer);
@@ -467,8 +467,6 @@ namespace JaltaBex
 		{
 
 
-			int count = this.feedMachineArr.Count;
-			
 
 			Car fm = new Car(type);
 			fm.setPosition(pos);
@@ -700,13 +698,13 @@ namespace JaltaBex
 			int offset = (int)MCF.walkOffsetY / 3;
 			for (int i = 0; i < 12; i++)
 			{
-				int dre = (int)i / 4;
+				int dre = i / 4;
 
 				float rot = JaltaBexRandom.getRandomNum(-15, 15);
 				int index = JaltaBexRandom.getRandomInt(0, 2);
 				int randomNum = (int)(JaltaBexRandom.random() * 3 + 1);
 				float posX = JaltaBexRandom.random() * gameWidth;
-				float posY = MCF.minY + dre * offset + offset / 2 + (float)JaltaBexRandom.random() * 30 - 15;
+				float posY = MCF.minY + dre * offset + offset / 2 + JaltaBexRandom.random() * 30 - 15;
 
 				createFlower(randomNum, index, rot, posX, posY);
 			}
@@ -773,8 +771,8 @@ namespace JaltaBex
 			for (int i = 0; i < feedCnt; i++)
 			{
 				Feed feed = new Feed ("feed_1");
-				feed.x = pos.X + (float)JaltaBexRandom.random() * 32-16;
-				feed.y = pos.Y + (float)JaltaBexRandom.random() * 32-16;
+				feed.x = pos.X + JaltaBexRandom.random() * 32-16;
+				feed.y = pos.Y + JaltaBexRandom.random() * 32-16;
 				float moveY = feed.y + 20;
 
 				if (feed.y < 0)
@@ -1029,7 +1027,6 @@ namespace JaltaBex
 			int salePrice = 0;
 			int salePrice1 = GameManager.getInstance().getChickenPrice(Chicken.T_3);
 			int salePrice2 = GameManager.getInstance().getChickenPrice(Chicken.T_4);
-			int salePrice3 = GameManager.getInstance().getEggPrice();
 			for (int i = 0; i < count; i++)
 			{
 
@@ -1203,7 +1200,6 @@ namespace JaltaBex
 			{
 				return true;
 			}
-			int chickenPrice = GameManager.getInstance().getChickenBuyPrice();
 			if (curCnt == 0 && this.gold < 5) {
 				return true;
 			}
@@ -1457,7 +1453,6 @@ namespace JaltaBex
 
 			var lstData = this.gameObjsData;
 			int dataCnt = lstData.Count;
-			var time = JaltaBexGame.curGameTime;
 			for (int i = 0; i < dataCnt; i++)
 			{
 				List<int> data = lstData[i];
@@ -1506,9 +1501,9 @@ namespace JaltaBex
 						posY = MCF.minY;
 					}
 					var chick = this.createChicken(new Vector2(posX, posY), chickenType, true);
-					chick.curHp = (hp);
-					chick.evolutionTimeRecord = (et);
-					chick.layEggTimeRecord = (let);
+					chick.curHp = hp;
+					chick.evolutionTimeRecord = et;
+					chick.layEggTimeRecord = let;
 					if (chickenType == 3 && data.Count >= 10)
 					{
 

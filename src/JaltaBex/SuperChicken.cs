@@ -54,7 +54,7 @@ namespace JaltaBex
 			float chickenSize = 0.45f * chicken1Size;
 			chicken.setFrameRate (20);
 			chicken.isTouchEnabled = false;
-			chicken.setPosition (new Vector2 (center.X + offsetX, MCF.minY + (MCF.walkOffsetY) / 2));
+			chicken.setPosition (new Vector2 (center.X + offsetX, MCF.minY + MCF.walkOffsetY / 2));
 			chicken.locationY = chicken.y;
 			chicken.size = new Vector2 (chickenSize, chickenSize); 
 			parent.addGameObject (chicken);

@@ -48,8 +48,6 @@ namespace JaltaBex
 			stepsStr = JaltaBexLocalizedString.getString ("Steps");
 			timeStr = JaltaBexLocalizedString.getString ("Time");
 
-			Vector2 size = JaltaBexGame.gameSize;
-
 			float scale = 1.5f;
 			float offsetX = 120;
 			if (JaltaBexGame.current.isPad ()) {

@@ -62,7 +62,7 @@ namespace JaltaBex
         {
             if (e.type == "touch_ended")
             {
-                string mStr = (e.target as JaltaBexNode).name;
+                string mStr = e.target.name;
                 if (callback != null)
                 {
                     callback("", mStr);

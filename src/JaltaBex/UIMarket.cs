@@ -225,7 +225,7 @@ namespace JaltaBex
 
 
 				JaltaBexNode target =  e.target as JaltaBexNode;
-				string name = ( target.parent as JaltaBexEventDispatcher).name ;
+				string name = target.parent.name ;
 				string objName = e.target.name;
 
 				int i = keyArr.IndexOf (name );

@@ -162,7 +162,7 @@ namespace JaltaBex
 				baseLayer.addChild (timeBg);
 
 				JaltaBexButton leftBtn = new JaltaBexButton ("btn_left_1", null , "btn_left_2" );
-				leftBtn.name = ("leftBtn" );
+				leftBtn.name = "leftBtn";
 				baseLayer.addChild (leftBtn);
 				leftBtn.addEventListener ( "touch_ended" , onClick );
 
@@ -171,7 +171,7 @@ namespace JaltaBex
 				leftBtn.setPosition( new Vector2 ( 25 , y  ) );
 
 				JaltaBexButton rightBtn = new JaltaBexButton ("btn_left_1", null , "btn_left_2");
-				rightBtn.name = ("rightBtn" );
+				rightBtn.name = "rightBtn";
 				baseLayer.addChild (rightBtn);
 				rightBtn.addEventListener ( "touch_ended" , onClick );
 
@@ -615,7 +615,7 @@ namespace JaltaBex
 				JaltaBexNode node = arr [i];
 				if (code == appLang)
 				{
-					JaltaBexEvent	e = JaltaBexEventManager.getEvent ("touch_ended") as JaltaBexEvent;
+					JaltaBexEvent	e = JaltaBexEventManager.getEvent ("touch_ended");
 					e.setEventDispatcher(node);
 					onClickCallback(e);
 					break;

@@ -47,13 +47,12 @@ namespace JaltaBex
 			countTxt.fontSize=20;
 			layer.addChild(countTxt);
 
-			JaltaBexScrollText t1=new JaltaBexScrollText(150, 120, 15, 2);
-			t1.setTextColor(GameColor.ui_text);
-			layer.addChild(t1);
-			t1.x=190;
-			t1.y=-35;
-			t1.setText("this is desc...");
-			descTxt=t1;
+			descTxt=new JaltaBexScrollText(150, 120, 15, 2);
+			descTxt.setTextColor(GameColor.ui_text);
+			layer.addChild(descTxt);
+			descTxt.x=190;
+			descTxt.y=-35;
+			descTxt.setText("this is desc...");
 
 			JaltaBexButton lb=new JaltaBexButton("btn_left_1", null, "btn_left_2");
 			lb.name="leftBtn";
@@ -97,7 +96,7 @@ namespace JaltaBex
 			item.addChild(icon);
 			icon.name="icon";
 			icon.setScale(0.2166645f);
-			icon.setPosition(new Vector2((-48), (0)));
+			icon.setPosition(new Vector2(-48, 0));
 
 			JaltaBexText t2=new JaltaBexText("", 220);
 			item.addChild(t2);
@@ -177,10 +176,8 @@ namespace JaltaBex
 		public int getProductPrice(string name) {
 			List<ShopConfig> arr=MCF.current.shopConfig;
 			foreach (ShopConfig info in arr) {
-				string nm=info.name;
-				int price=info.price;
-				if(nm==name) {
-					return price;
+				if(info.name==name) {
+					return info.price;
 				}
 			}
 			return 0;
@@ -269,7 +266,6 @@ namespace JaltaBex
 				ShopConfig info=getProductInfo(this.curName);
 				int type=info.type;
 				int cnt=info.cnt;
-				int rate=info.pro;
 				if(has>=price) {
 					if(type==1) {
 						MCF.current.feed+=cnt*this.curCount;

@@ -21,9 +21,6 @@ namespace JaltaBex
 
 		public void initStart() {
 			System.GC.Collect();
-			Vector2 sz=JaltaBexGame.screenSize;
-			float hw=sz.X/2;
-			float hh=sz.Y/2;
 
 			JaltaBexSprite bg=new JaltaBexSprite("fence");
 			bg.setScale(0.33333f);

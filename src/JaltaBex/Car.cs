@@ -103,7 +103,7 @@ namespace JaltaBex
             this.frame.layerDepth = 0.001f;
             this.frame.setScale(this.frameScale);
             this.frame.anchorY = 1;
-            this.frame.y = -FeedMachine.offsetY;
+            this.frame.y = -Car.offsetY;
 
             for (int i = 0; i < wheelCnt; i++) {
 				JaltaBexSprite wheel = new JaltaBexSprite("wheel_" + wheelType);
@@ -118,7 +118,7 @@ namespace JaltaBex
 				wheel.layerDepth = 0.002f;
                 wheel.setScale(0.33333f);
                 this.wheels.Add(wheel);
-                wheel.y = -FeedMachine.offsetY;
+                wheel.y = -Car.offsetY;
             }
 
             if (type >= 5) {

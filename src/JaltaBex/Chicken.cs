@@ -58,7 +58,7 @@ namespace JaltaBex
         public int jumpCount = 0;
         public bool isEvolution = true;
 
-        public Chicken(string[] frameArr, string frameLabel = "default") : base(frameArr, frameLabel) {
+        public Chicken(string[] frameArr, string frameLabel = JaltaBexFrameLabel.DEFAULT) : base(frameArr, frameLabel) {
         }
 
 		public static void setTime() {

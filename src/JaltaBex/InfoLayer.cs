@@ -14,7 +14,7 @@ namespace JaltaBex
             float gameHeight = JaltaBexGame.gameHeight;
             JaltaBexSprite banner = new JaltaBexSprite("info_banner");
             addChild(banner);
-            banner.setScale(0.33333f);
+            banner.setScale(UI_SCALE);
             banner.x = 45f;
             titleTxt = createText(0.0f, -25f, true);
             timeTxt = createText(32f, -25f, false);
@@ -26,14 +26,14 @@ namespace JaltaBex
             JaltaBexButton button = new JaltaBexButton("button_1", "icon_pause", "button_2");
             this.addChild(button);
             button.x = gameWidth - 60f;
-            button.setScale(0.33333f);
+            button.setScale(UI_SCALE);
             button.addEventListener("touch_ended", onMouseClick);
             button.name = "pauseBtn";
             button.y = 0.0f;
             JaltaBexButton button2 = new JaltaBexButton("button_1", "icon_show", "button_2");
             this.addChild(button2);
             button2.x = gameWidth - 60f;
-            button2.setScale(0.33333f);
+            button2.setScale(UI_SCALE);
             button2.addEventListener("touch_ended", onMouseClick);
             button2.name = "showFormationBtn";
             button2.y = gameHeight - 80f - 10f;
@@ -42,7 +42,7 @@ namespace JaltaBex
             JaltaBexButton button3 = new JaltaBexButton("button_1", closeIcon, "button_2");
             addChild(button3);
             button3.name = "formationCloseBtn";
-            button3.setScale(0.33333f);
+            button3.setScale(UI_SCALE);
             button3.addEventListener("touch_ended", onMouseClick);
             button3.x = gameWidth / 2f;
             button3.isVisible = false;

@@ -95,7 +95,7 @@ namespace JaltaBex
 
 			object game_dict = this.readGameData(Key.GAME_DATA_DICT);
 			object set_dict = this.readGameData(Key.SETTINGS_DICT);
-			object form_dict = this.readGameData("formation_dict");
+			object form_dict = this.readGameData(Key.FORMATION_DICT);
 			object ana_dict = this.readGameData(Key.ANALYSIS_DICT);
 			object iapv = this.readGameData(Key.UNLOCK_PRO_VER);
 			object mv = this.readGameData(Key.INTERMEDIATE);
@@ -1433,7 +1433,7 @@ namespace JaltaBex
 					this.firstRunLayer.x = si.X / 2.0f;
 					this.firstRunLayer.y = 200;
 					JaltaBexSprite notebg = new JaltaBexSprite("feed_note_bg");
-					notebg.setScale(0.33333f);
+					notebg.setScale(JaltaBexUILayer.UI_SCALE);
 					this.firstRunLayer.addChild(notebg);
 					JaltaBexText txt = new JaltaBexText("", 320);
 					txt.fontColor = GameColor.ui_text;
@@ -1844,7 +1844,7 @@ namespace JaltaBex
 		}
 		public void saveFormationDict()
 		{
-			this.saveGameData("formation_dict", this.formationDict);
+			this.saveGameData(Key.FORMATION_DICT, this.formationDict);
 		}
 		public void buyProVersion()
 		{

@@ -57,13 +57,13 @@ namespace JaltaBex
 			banner = new JaltaBexSprite ("ctrl_banner");
 			this.addChild (banner);
 			banner.name = "banner-bottom";
-			banner.setScale (.33333f * scale);
+			banner.setScale (UI_SCALE * scale);
 			for (int i = 0; i < ctrlArr.Length; i++) {
 				string itemStr = ctrlArr [i];
 				JaltaBexButton node = new JaltaBexButton ("button_1", itemStr, "button_2");
 				this.addChild (node);
 				node.name = itemStr;
-				node.setScale (.33333f);
+				node.setScale (UI_SCALE);
 				node.addEventListener (JaltaBexEvent.TOUCH_ENDED, onMouseDown);
 				node.x = (i - 3) * offsetX + offsetX / 2;
 				node.y = banner.y - 8;

@@ -45,7 +45,7 @@ namespace JaltaBex
             save.setLocalizeText(Key.SAVE);
             save.setTextColor(GameColor.button_font);
             save.addEventListener("touch_ended", onMouseClick);
-            MCF.createShadowText(this, "formationEditor", mid.X, mid.Y * 2 + 65, 42, 100);
+            MCF.createShadowText(this, Key.FORMATION_EDITOR, mid.X, mid.Y * 2 + 65, 42, 100);
             this.initTabs();
         }
 
@@ -69,7 +69,7 @@ namespace JaltaBex
 
         public void initTabs()
         {
-            string[] arr = { Key.EDITOR, "formation" };
+            string[] arr = { Key.EDITOR, Key.FORMATION };
             JaltaBexTabInfo[] tabInfo = new JaltaBexTabInfo[arr.Length];
             for (int i = 0; i < arr.Length; i++)
             {
@@ -162,7 +162,7 @@ namespace JaltaBex
                         }
                         else
                         {
-                            MCF.current.showMsg("formation_limit");
+                            MCF.current.showMsg(Key.FORMATION_LIMIT);
                         }
                     }
                     else

@@ -21,7 +21,7 @@ namespace JaltaBex
 			mask.alpha = 0.35f ;
 
 			JaltaBexSprite bg = new JaltaBexSprite ( "feed_note_bg");
-			bg.setScale( 0.33333f );
+			bg.setScale( UI_SCALE );
 			this.addChild (bg);
 			bg.setPosition ( new Vector2( centerPos.X , centerPos.Y - 100 ) );
 

@@ -256,10 +256,10 @@ namespace JaltaBex
 
 		public override void onTouchEvent(string name) {
 			JaltaBexConsole.writeLine("onMouseClick:", name);
-			if(name=="close") {
+			if(name==Key.CLOSE) {
 				return;
 			}
-			if(name=="buy") {
+			if(name==Key.BUY) {
 				int has=MCF.current.gold;
 				int price=this.curPrice*this.curCount;
 

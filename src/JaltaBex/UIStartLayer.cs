@@ -23,7 +23,7 @@ namespace JaltaBex
 			System.GC.Collect();
 
 			JaltaBexSprite bg=new JaltaBexSprite("fence");
-			bg.setScale(0.33333f);
+			bg.setScale(UI_SCALE);
 			bg.setAnchorPoint(new Vector2(.5f, 1f));
 			this.addChild(bg);
 

@@ -9,7 +9,7 @@ using Xunit;
 namespace MyChickenFarm.Tests
 {
 	// The screens a player opens from the start screen and the control bar: shop, market, analysis, formations,
-	// the formation editor, settings and help (missing.md §7: J4-J6, J9-J13, J17).
+	// the formation editor, settings and help.
 	public class ScreenTests : GameTest
 	{
 		public ScreenTests (GameFixture fixture) : base (fixture)
@@ -55,7 +55,6 @@ namespace MyChickenFarm.Tests
 			return JaltaBexLocalizedString.getString (key);
 		}
 
-		// J10
 		[Fact]
 		public void theShopListsItsItemsAndBuysTheSelectedOneByTheCount ()
 		{
@@ -135,7 +134,6 @@ namespace MyChickenFarm.Tests
 			Assert.Equal (400, mcf.gold);
 		}
 
-		// J9
 		[Fact]
 		public void theMarketSellsEggsHensAndCockerelsByTheCount ()
 		{
@@ -186,7 +184,6 @@ namespace MyChickenFarm.Tests
 			Assert.Equal (0, ana ("egg", "sales"));
 		}
 
-		// J11
 		[Fact]
 		public void theAnalysisTableShowsTheFarmsNumbersAndReachesRankAndShare ()
 		{
@@ -210,7 +207,6 @@ namespace MyChickenFarm.Tests
 			Assert.Null (find<UIAnalysisLayer> ());
 		}
 
-		// J12
 		[Fact]
 		public void aFormationWalksTheChickensToItsCellsAndCloseFreesThem ()
 		{
@@ -250,7 +246,6 @@ namespace MyChickenFarm.Tests
 			Assert.DoesNotContain (all<Chicken> (mcf.gameLayer), c => c.curState == Chicken.STATE_FORMATION);
 		}
 
-		// J13
 		[Fact]
 		public void theEditorSavesTheCellsTappedAsANewFormation ()
 		{
@@ -329,7 +324,6 @@ namespace MyChickenFarm.Tests
 			Assert.Equal (2, mcf.formationDict.Count);
 		}
 
-		// J5 from the start screen
 		[Fact]
 		public void settingsTurnMusicAndSoundOffAndOn ()
 		{
@@ -356,7 +350,6 @@ namespace MyChickenFarm.Tests
 			Assert.Null (find<UISettings> ());
 		}
 
-		// J6
 		[Fact]
 		public void aLevelIsChosenBeforeAGameOnceUpgradedWithTenStars ()
 		{
@@ -399,7 +392,6 @@ namespace MyChickenFarm.Tests
 			Assert.Equal (1, mcf.gameLevel);
 		}
 
-		// J5 with pro
 		[Fact]
 		public void withProTheDayLengthIsSetBeforeAGameAndCloseSavesIt ()
 		{
@@ -428,7 +420,6 @@ namespace MyChickenFarm.Tests
 			Assert.Null (find<UISettings> ());
 		}
 
-		// J5 with pro, J17
 		[Fact]
 		public void withProInAGameTheAutoSellSwitchSellsEachLaidEgg ()
 		{
@@ -448,7 +439,6 @@ namespace MyChickenFarm.Tests
 			Assert.Contains (all<JaltaBexText> (mcf.uiLayer), t => t.text == "+1G");
 		}
 
-		// J4
 		[Fact]
 		public void helpShowsThreeEntriesThatScrollAndCloses ()
 		{
